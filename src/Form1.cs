@@ -135,7 +135,7 @@ namespace hotkeytest
 				ScreenWidth = rect.Width;
 				Rectangle rect1 = Screen.GetBounds(new Point(0,0));
 				ScreenHeight = rect1.Height;
-				path = strFolder + "\\" + strName + screenNb + extension;
+				path = strFolder + System.IO.Path.DirectorySeparatorChar + strName + screenNb + extension;
 
 				// Only one radio button is checked at a time, so at most one of these branches
 				// runs. Fullscreen is tested first.
@@ -146,7 +146,7 @@ namespace hotkeytest
 					myGraphics.CopyFromScreen(0, 0, 0, 0, new Size(ScreenWidth, ScreenHeight));
 					CheckNb();
 					// Rebuilt after CheckNb because screenNb may have moved past existing files.
-					path = strFolder + "\\" + strName + screenNb + extension;
+					path = strFolder + System.IO.Path.DirectorySeparatorChar + strName + screenNb + extension;
 					myImage.Save(path, imageFormat);
 					// Advanced only after a successful save. The next capture still goes through
 					// CheckNb.
@@ -162,7 +162,7 @@ namespace hotkeytest
 					// SetSelection is called, this is the whole screen containing (0,0).
 					myGraphics.CopyFromScreen(pt.X, pt.Y, 0, 0, size);
 					CheckNb();
-					path = strFolder + "\\" + strName + screenNb + extension;
+					path = strFolder + System.IO.Path.DirectorySeparatorChar + strName + screenNb + extension;
 					myImage.Save(path, imageFormat);
 					screenNb ++;
 					if(checkCopy.Checked)
@@ -173,7 +173,7 @@ namespace hotkeytest
 				{
 					myImage = (Bitmap) CaptureWindow( GetForegroundWindow() );				
 					CheckNb();
-					path = strFolder + "\\" + strName + screenNb + extension;
+					path = strFolder + System.IO.Path.DirectorySeparatorChar + strName + screenNb + extension;
 					myImage.Save(path, imageFormat);
 					screenNb ++;
 					if(checkCopy.Checked)
@@ -205,7 +205,7 @@ namespace hotkeytest
 		private void CheckNb()
 		{
 			string path;
-			path = strFolder + "\\" + strName + screenNb + extension;
+			path = strFolder + System.IO.Path.DirectorySeparatorChar + strName + screenNb + extension;
 
 			if(System.IO.File.Exists(path))
 			{
