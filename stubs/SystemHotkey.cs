@@ -100,11 +100,12 @@ namespace CodeProject.SystemHotkey
 
         protected override void Dispose(bool disposing)
         {
+            // Closing the connection releases the grabs; without Dispose, the process's exit does.
             if (disposing)
-                timer.Dispose();
-            if (display != IntPtr.Zero)
             {
-                XCloseDisplay(display);
+                timer.Dispose();
+                if (display != IntPtr.Zero)
+                    XCloseDisplay(display);
                 display = IntPtr.Zero;
             }
             base.Dispose(disposing);

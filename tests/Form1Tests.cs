@@ -210,7 +210,9 @@ namespace hotkeytest.Tests
             Assert.True(PumpUntil(() => Application.OpenForms.OfType<FormSelect>().Any()));
             Pump(500);
 
-            Xdotool("mousemove 300 300 key Escape");
+            Xdotool("mousemove 300 300");
+            Pump(300);
+            Xdotool("key Escape");
 
             Assert.True(PumpUntil(() => !Application.OpenForms.OfType<FormSelect>().Any()));
         }
