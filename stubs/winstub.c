@@ -40,7 +40,8 @@ static int quiet(Display *d, XErrorEvent *e) { (void)d; (void)e; return 0; }
 
 static XErrorHandler previous_handler;
 
-static Display *open_quietly(void)
+/* Opens the connection once; X errors stay silent until end_quiet has synced. */
+static Display *begin_quiet(void)
 {
     if (!display)
         display = XOpenDisplay(NULL);
@@ -49,7 +50,7 @@ static Display *open_quietly(void)
     return display;
 }
 
-static void close_quietly(void)
+static void end_quiet(void)
 {
     XSync(display, False);
     XSetErrorHandler(previous_handler);
@@ -76,7 +77,7 @@ void *GetForegroundWindow(void)
     Window focus = None, root, parent, *children;
     unsigned int count;
     int revert;
-    if (!open_quietly())
+    if (!begin_quiet())
         return NULL;
     root = DefaultRootWindow(display);
     XGetInputFocus(display, &focus, &revert);
@@ -96,7 +97,7 @@ void *GetForegroundWindow(void)
             break;
         focus = parent;
     }
-    close_quietly();
+    end_quiet();
     return (void *)(uintptr_t)focus;
 }
 
@@ -117,9 +118,9 @@ int ReleaseDC(void *hwnd, void *hdc)
 int GetWindowRect(void *hwnd, RECT *rect)
 {
     int x, y, width, height, found = 0;
-    if (open_quietly()) {
+    if (begin_quiet()) {
         found = window_area((Window)(uintptr_t)hwnd, &x, &y, &width, &height);
-        close_quietly();
+        end_quiet();
     }
     if (!found)
         return 0;
@@ -175,22 +176,23 @@ int BitBlt(void *hdc_dest, int x_dest, int y_dest, int width, int height,
     BitmapData data;
     GpRect rect;
     (void)rop;
-    if (!dest->object || !open_quietly())
+    if (!dest->object || !begin_quiet())
         return 0;
     if (window_area(src->window, &wx, &wy, &ww, &wh)) {
+        int screen = DefaultScreen(display);
         left = wx + x_src;
         top = wy + y_src;
         right = left + width;
         bottom = top + height;
         if (left < 0) left = 0;
         if (top < 0) top = 0;
-        if (right > DisplayWidth(display, DefaultScreen(display))) right = DisplayWidth(display, DefaultScreen(display));
-        if (bottom > DisplayHeight(display, DefaultScreen(display))) bottom = DisplayHeight(display, DefaultScreen(display));
+        if (right > DisplayWidth(display, screen)) right = DisplayWidth(display, screen);
+        if (bottom > DisplayHeight(display, screen)) bottom = DisplayHeight(display, screen);
         if (right > left && bottom > top)
             image = XGetImage(display, DefaultRootWindow(display), left, top,
                               right - left, bottom - top, AllPlanes, ZPixmap);
     }
-    close_quietly();
+    end_quiet();
     if (!image)
         return 0;
     rect.x = x_dest + left - (wx + x_src);

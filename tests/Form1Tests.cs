@@ -94,6 +94,13 @@ namespace hotkeytest.Tests
             return boxes.Count;
         }
 
+        void OpenSelector()
+        {
+            Find<Button>("butSelection").PerformClick();
+            Assert.True(PumpUntil(() => Application.OpenForms.OfType<FormSelect>().Any()));
+            Pump(500);
+        }
+
         static void AssertImage(string path, ImageFormat format, Size size)
         {
             Assert.True(File.Exists(path), path + " was not saved");
@@ -184,9 +191,7 @@ namespace hotkeytest.Tests
             Find<RadioButton>("radioRegion").Checked = true;
             Assert.True(Find<Button>("butSelection").Enabled);
 
-            Find<Button>("butSelection").PerformClick();
-            Assert.True(PumpUntil(() => Application.OpenForms.OfType<FormSelect>().Any()));
-            Pump(500);
+            OpenSelector();
             Xdotool("mousemove 40 30 click 1");
             Pump(300);
             Xdotool("mousemove 100 80");
@@ -206,9 +211,7 @@ namespace hotkeytest.Tests
         public void Region_EscapeClosesTheSelector()
         {
             Find<RadioButton>("radioRegion").Checked = true;
-            Find<Button>("butSelection").PerformClick();
-            Assert.True(PumpUntil(() => Application.OpenForms.OfType<FormSelect>().Any()));
-            Pump(500);
+            OpenSelector();
 
             Xdotool("mousemove 300 300");
             Pump(300);
