@@ -144,6 +144,7 @@ namespace hotkeytest
 					myImage = new Bitmap(ScreenWidth, ScreenHeight);
 					myGraphics = Graphics.FromImage(myImage);
 					myGraphics.CopyFromScreen(0, 0, 0, 0, new Size(ScreenWidth, ScreenHeight));
+					myGraphics.Dispose();
 					CheckNb();
 					// Rebuilt after CheckNb because screenNb may have moved past existing files.
 					path = strFolder + System.IO.Path.DirectorySeparatorChar + strName + screenNb + extension;
@@ -151,8 +152,11 @@ namespace hotkeytest
 					// Advanced only after a successful save. The next capture still goes through
 					// CheckNb.
 					screenNb ++;
+					// The clipboard keeps the copied image, so only an uncopied one is released here.
 					if(checkCopy.Checked)
 						Clipboard.SetImage(myImage);
+					else
+						myImage.Dispose();
 				}
 				else if(isRegion)
 				{
@@ -161,12 +165,15 @@ namespace hotkeytest
 					// Copies size from screen position pt to the bitmap's origin. Until
 					// SetSelection is called, this is the whole screen containing (0,0).
 					myGraphics.CopyFromScreen(pt.X, pt.Y, 0, 0, size);
+					myGraphics.Dispose();
 					CheckNb();
 					path = strFolder + System.IO.Path.DirectorySeparatorChar + strName + screenNb + extension;
 					myImage.Save(path, imageFormat);
 					screenNb ++;
 					if(checkCopy.Checked)
 						Clipboard.SetImage(myImage);
+					else
+						myImage.Dispose();
 				}
 
 				else if(isActive)
@@ -178,6 +185,8 @@ namespace hotkeytest
 					screenNb ++;
 					if(checkCopy.Checked)
 						Clipboard.SetImage(myImage);
+					else
+						myImage.Dispose();
 				}
 
 
@@ -1004,17 +1013,20 @@ namespace hotkeytest
 		}
 
 		/// <summary>
-		/// Every close request is cancelled, and the form is hidden to the tray instead.
+		/// The user's close request is cancelled, and the form is hidden to the tray instead.
+		/// Other closes, such as a Windows logoff or shutdown, go ahead.
 		/// </summary>
 		private void Form1_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
 		{
+			if(e.CloseReason != CloseReason.UserClosing)
+				return;
 			e.Cancel = true;
 			this.Hide();
 		}
 
 		private void exitToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			// Ends the process directly, since the closing handler cancels every normal close.
+			// Ends the process directly, since the closing handler cancels every close by the user.
 			Environment.Exit(0);
 		}
 

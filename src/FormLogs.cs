@@ -23,12 +23,14 @@ namespace hotkeytest
         }
 
         /// <summary>
-        /// Closing only hides the window, so the next "Logs" click can show it again.
+        /// Closing by the user only hides the window, so the next "Logs" click can show it again.
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
         private void FormLogs_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (e.CloseReason != CloseReason.UserClosing)
+                return;
             e.Cancel = true;
             this.Hide();
         }

@@ -13,6 +13,10 @@ namespace hotkeytest
                 components.Dispose();
             }
             base.Dispose(disposing);
+            if (disposing && (screen != null))
+            {
+                screen.Dispose();
+            }
         }
 
         private void InitializeComponent()

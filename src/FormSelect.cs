@@ -44,6 +44,7 @@ namespace hotkeytest
             // Load runs before the form is first shown, so the capture does not contain this
             // overlay.
             g.CopyFromScreen(0, 0, 0, 0, new Size(width, height));//Copies the screen from (0,0) to (0,0) to (width, height)
+            g.Dispose();
             pictureBox.Image = b;//Puts the the screenshot copy as pictureBox Image so it appears on the screen
             // Kept unmarked so DrawRec can restore it to erase the previous outline.
             screen = b;
@@ -159,6 +160,7 @@ namespace hotkeytest
             Pen recPen = new Pen(Color.Black);
             g.DrawRectangle(recPen, rec);
             g.Dispose();
+            recPen.Dispose();
         }
 
 

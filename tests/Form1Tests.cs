@@ -281,6 +281,11 @@ namespace hotkeytest.Tests
             Field<ToolStripMenuItem>(form, "mainFormToolStripMenuItem").PerformClick();
 
             Assert.True(form.Visible);
+
+            // A logoff or shutdown closes the form as Windows raises it, and is not cancelled.
+            var shutdown = new FormClosingEventArgs(CloseReason.WindowsShutDown, false);
+            typeof(Form).GetMethod("OnFormClosing", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { shutdown });
+            Assert.False(shutdown.Cancel);
         }
     }
 }
