@@ -289,7 +289,7 @@ namespace hotkeytest
 			strFolder = fieldFolder.Text;
 		}
 
-		private void textBox1_Leave(object sender, System.EventArgs e)
+		private void fieldName_Leave(object sender, System.EventArgs e)
 		{
 			// An empty name falls back to the default, so file names never start with just the
 			// number.
@@ -539,7 +539,7 @@ namespace hotkeytest
 			this.fieldName.Text = "Screenshot";
 			this.toolTip.SetToolTip(this.fieldName, "Each screenshot will have that name plus a number");
 			this.fieldName.TextChanged += new System.EventHandler(this.fieldName_TextChanged);
-			this.fieldName.Leave += new System.EventHandler(this.textBox1_Leave);
+			this.fieldName.Leave += new System.EventHandler(this.fieldName_Leave);
 			// 
 			// label3
 			// 
