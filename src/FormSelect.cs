@@ -59,7 +59,7 @@ namespace hotkeytest
         private void FormSelect_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Closing here never calls SetSelection, so the main form gets no selection.
-            if (e.KeyChar == (char)(27))//Decimal (ascii) escape =27
+            if (e.KeyChar == (char)Keys.Escape)//Escape is 27 in ASCII and as a key code
                 Close();
         }
 
