@@ -133,8 +133,7 @@ namespace hotkeytest
 
 				Rectangle rect = Screen.GetBounds(new Point(0,0));
 				ScreenWidth = rect.Width;
-				Rectangle rect1 = Screen.GetBounds(new Point(0,0));
-				ScreenHeight = rect1.Height;
+				ScreenHeight = rect.Height;
 				path = strFolder + System.IO.Path.DirectorySeparatorChar + strName + screenNb + extension;
 
 				// Only one radio button is checked at a time, so at most one of these branches
@@ -989,9 +988,7 @@ namespace hotkeytest
 
 		private void checkHide_CheckedChanged(object sender, System.EventArgs e)
 		{
-			bool check = checkHide.Checked;
-
-			if(check)
+			if(checkHide.Checked)
 				isHide = true;
 			else
 				isHide = false;
@@ -999,9 +996,7 @@ namespace hotkeytest
 
 		private void checkPreview_CheckedChanged(object sender, System.EventArgs e)
 		{
-			bool check = checkPreview.Checked;
-
-			if(check)
+			if(checkPreview.Checked)
 				isView = true;
 			else
 				isView = false;

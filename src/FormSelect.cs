@@ -117,14 +117,13 @@ namespace hotkeytest
 
             if (ptsDone)
             {
-                Point p = new Point(pts.X, pts.Y);
                 // Each branch builds a rectangle with positive width and height. For example,
                 // first point (100,50) and mouse at (40,80) give corner (40,50) and size 60x30.
                 // When the mouse shares a row or column with the first point, no branch matches
                 // and rec keeps its last value.
                 if (pts.Y < e.Y && pts.X < e.X)
                 {
-                    rec = new Rectangle(p, new Size(e.X - pts.X, e.Y - pts.Y));
+                    rec = new Rectangle(pts, new Size(e.X - pts.X, e.Y - pts.Y));
                     recPt = pts;
                 }
                 else if (pts.Y > e.Y && pts.X < e.X)
